@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class HideRendererOnStart : MonoBehaviour 
+{
+	void Start () {
+		renderer.enabled = false;
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ObstacleAudioControlAnimator : ObstacleAudioControlBase {
+
+	public Animator obstacleAnimator;
+
+	protected override float GetObstaclePlaybackTime ()
+	{
+		AnimatorStateInfo info = obstacleAnimator.GetCurrentAnimatorStateInfo (0);
+
+		float playbackTime = info.normalizedTime % 1;
+
+		return playbackTime;
+	}
+
+}
