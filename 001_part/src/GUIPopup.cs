@@ -11,6 +11,12 @@ public class GUIPopup : MenuBase
 	
 	MaterialColorTransition backdropMaterialColorTransition;
 	
+	void Awake()
+	{
+		if( backdrop != null )
+			backdropMaterialColorTransition = backdrop.GetComponent<MaterialColorTransition>();
+	}
+	
 	protected override void DisplayMenu()
 	{
 		curveAnimationTransform.AnimateTransform( CurveDirection.backward );

@@ -50,6 +50,7 @@ public class PurchaseControl : MonoBehaviour
 		GoogleIABManager.billingNotSupportedEvent += AndroidBillingNotSupportedEvent;
 		GoogleIABManager.purchaseSucceededEvent += AndroidPurchaseSucceededEvent;
 		GoogleIABManager.queryInventorySucceededEvent += AndroidQueryInventorySucceededEvent;
+		GoogleIABManager.purchaseFailedEvent += AndroidPurchaseFailedEvent;
 		
 		GoogleIAB.init(androidKey);
 	}
@@ -191,5 +192,11 @@ public class PurchaseControl : MonoBehaviour
 
 			GoogleIAB.queryInventory(androidSKUs);
 		}
+	}
+	
+	void AndroidPurchaseFailedEvent(string error)
+	{
+		if(PurchaseCancelledEvent != null)
+			PurchaseCancelledEvent();
 	}
 }

@@ -133,18 +133,15 @@ public class ReplayControlObject : MonoBehaviour {
 
 	public void RecordFloatValue (int listID, float value)
 	{
-		if (listID > floatKeyframes[listID].Count-1)
+		if (listID > floatKeyframes.Count-1)
 		{
-			int missingValues = listID - floatKeyframes[listID].Count - 1;
-			for (int i = 0; i < missingValues-1; i++)
+			int missingValues = listID - floatKeyframes.Count + 1;
+			for (int i = 0; i < missingValues; i++)
 			{
-				floatKeyframes[listID].Add(new Keyframe(0,0));
+				floatKeyframes.Add(new List<Keyframe>());
 			}
 		}
-		else
-		{
-			floatKeyframes[listID].Add(new Keyframe(value, replayTimer));
-		}
+		floatKeyframes[listID].Add(new Keyframe(replayTimer, value));
 	}
 
 	public float EvaluateFloatValue (int listID)

@@ -1,0 +1,5 @@
+// presets for CurveAnimationScale.RunAnimationScaleWizard
+public enum AnimationScaleWizard
+{
+	buttonScale
+}

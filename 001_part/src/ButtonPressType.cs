@@ -1,0 +1,9 @@
+public enum ButtonPressType
+{
+	onRelease,
+	onPress,
+	both,
+	repeat,
+	toggle,
+	tab
+}

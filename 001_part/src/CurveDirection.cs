@@ -1,0 +1,7 @@
+// none while a curve animation stands still
+public enum CurveDirection
+{
+	forward,
+	backward,
+	none
+}

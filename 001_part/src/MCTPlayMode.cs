@@ -1,0 +1,6 @@
+public enum MCTPlayMode
+{
+	once,
+	loop,
+	pingPongLoop
+}

@@ -1,0 +1,7 @@
+public enum ReplayState
+{
+	idle,
+	recording,
+	playing,
+	rewinding
+}

@@ -1,0 +1,12 @@
+public enum ScrollerState
+{
+	idle,
+	awaitingInput,
+	touched,
+	userScrolling,
+	afterTouch,
+	afterTouchThenEnd,
+	lerpingToTargetPos,
+	lerpToTargetThenEnd,
+	inactive
+}

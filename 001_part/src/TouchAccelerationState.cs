@@ -1,0 +1,5 @@
+public enum TouchAccelerationState
+{
+	idle,
+	touched
+}

@@ -1,0 +1,5 @@
+public enum TouchDistanceState
+{
+	idle,
+	touched
+}
