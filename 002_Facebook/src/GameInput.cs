@@ -123,6 +123,8 @@ public class GameInput : MonoBehaviour {
 	
 	public void SetButtonAreaTopLeft()
 	{
+		Rect r = touchArea.touchArea;
+		touchArea.UpdateTouchArea(new Rect(0, 0, r.width, r.height));
 	}
 	
 	public void SetButtonAreaTopRight()

@@ -44,7 +44,8 @@ public class ShareMenu : MonoBehaviour
 			emailBody += "\n";
 			emailBody += "Android: " + androidLink;
 
-			EtceteraAndroid.showEmailComposer(string.Empty, emailSubject, pEmailBody, true);
+			EtceteraAndroid.showEmailComposer(string.Empty, emailSubject, emailBody, true);
+			emailBody = pEmailBody;
 		}
 	}
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FollowTransform : MonoBehaviour {
+
+	public Transform target;
+
+	void LateUpdate()
+	{
+		transform.position = target.position;
+	}
+}
