@@ -31,6 +31,11 @@ public static class ExampleHost
 		}
 
 		Vector3 point = CameraSeeing(target.gameObject.layer).WorldToScreenPoint(target.bounds.center);
+		if (point.x < 0 || point.x > UnityEngine.Screen.width || point.y < 0 || point.y > UnityEngine.Screen.height)
+		{
+			Debug.Log("press: " + name + " is off screen");
+			return;
+		}
 		Down(0, point.x, point.y);
 		Up(0);
 	}

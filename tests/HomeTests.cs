@@ -67,7 +67,7 @@ public class HomeTests
 		int[] scores = { 50, 40, 40, 30, 29, 28, 27, 26, 25, 24 };
 		for (int i = 0; i < scores.Length; i++)
 			FacebookManager.AddScoreForTests("f" + i, "Friend" + i, scores[i]);
-		FacebookManager.AddScoreForTests("1000", "Player", 10);
+		FacebookManager.AddScoreForTests("1000", "Player", 10);	// the stand-in's own player, eleventh
 
 		PageRight(2);
 		ExampleHost.Press("FacebookConnect");

@@ -14,7 +14,7 @@ public class ShareMenu : MonoBehaviour
 	private string iOSLink = "http://itunes.apple.com/app/id912127410";
 	private string androidLink = "https://play.google.com/store/apps/details?id=com.pelrara.flappydeathrun";
 
-	private void Awake()
+	private void OnEnable()
 	{
 		scoreText.text = ScoreControl.bestScore.ToString();
 	}

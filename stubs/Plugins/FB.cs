@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK's FB.API: "/app/scores..." answers the scores the FacebookManager stand-in keeps,
-// as Graph-style JSON; other queries answer an error.
+// as Graph-style JSON, once the player is logged in; other queries answer an error.
 using Facebook;
 
 public static class FB
@@ -7,7 +7,9 @@ public static class FB
 	public static void API( string query, HttpMethod method, Callback<FBResult> callback )
 	{
 		FBResult result = new FBResult();
-		if( method == HttpMethod.GET && query.StartsWith( "/app/scores" ) )
+		if( !FacebookManager.Instance.LoggedIn )
+			result.Error = "Not logged in";
+		else if( method == HttpMethod.GET && query.StartsWith( "/app/scores" ) )
 			result.Text = FacebookManager.Instance.ScoresJson();
 		else
 			result.Error = "Unsupported query: " + query;

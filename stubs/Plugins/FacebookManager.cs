@@ -67,6 +67,11 @@ public class FacebookManager
 
 	public void RequestScores( Callback<List<LeaderboardEntry>> onScores, Callback<string> onFailure )
 	{
+		if( !LoggedIn )
+		{
+			onFailure( "Not logged in" );
+			return;
+		}
 		List<LeaderboardEntry> rows = DeserializeScores( ScoresJson() );
 		foreach( LeaderboardEntry row in rows )
 			pictures.TryGetValue( row.Id, out row.Picture );
