@@ -1,4 +1,5 @@
 using UnityEngine;
+using static HomeScene;
 
 // The Game scene as Unity would load it (additively, over Home): the bird and its parts, the obstacles, currency and
 // hat the game brings on, the intro tutorial and the game-over menu, with placeholder art. One unit is one pixel of
@@ -265,14 +266,6 @@ public static class GameScene
 		slide.start = menu.transform.localPosition;
 		slide.end = slide.start + hiddenOffset;
 		return slide;
-	}
-
-	static GameObject Child( string name, Transform parent, float x, float y )
-	{
-		GameObject child = new GameObject( name );
-		child.transform.parent = parent;
-		child.transform.localPosition = new Vector3( x, y, 0f );
-		return child;
 	}
 
 	static GameObject Art( string name, Transform parent, float x, float y )

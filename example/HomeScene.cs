@@ -175,7 +175,7 @@ public static class HomeScene
 		return toggle;
 	}
 
-	static GameObject Child( string name, Transform parent, float x, float y )
+	internal static GameObject Child( string name, Transform parent, float x, float y )
 	{
 		GameObject child = new GameObject( name );
 		child.transform.parent = parent;
