@@ -368,7 +368,7 @@ public class FrameworkJobTests
 	}
 
 	[Fact]
-	public void TriggerEventReportsStayAndExit()
+	public void TriggerEventReportsEnterStayAndExit()
 	{
 		Host.Reset();
 		TriggerEvent t = null;
@@ -376,15 +376,18 @@ public class FrameworkJobTests
 		Host.Build(() =>
 		{
 			(t = Add<BoxCollider>("A").gameObject.AddComponent<TriggerEvent>()).collider.isTrigger = true;
-			other = Add<BoxCollider>("B").transform;
+			(other = Add<BoxCollider>("B").transform).position = new Vector3(3, 0, 0);
 		});
 		var seen = new List<string>();
+		t.TriggerEnterEvent += c => seen.Add("enter " + c.name);
 		t.TriggerStayEvent += c => seen.Add("stay " + c.name);
 		t.TriggerExitEvent += c => seen.Add("exit " + c.name);
+		Frames(1);
+		other.position = Vector3.zero;
 		Frames(2);
 		other.position = new Vector3(3, 0, 0);
 		Frames(2);
-		Assert.Equal(new[] { "stay B", "exit B" }, seen);
+		Assert.Equal(new[] { "enter B", "stay B", "exit B" }, seen);
 	}
 
 	[Fact]

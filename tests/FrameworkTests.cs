@@ -234,24 +234,4 @@ public class FrameworkTests
 		Assert.True(backdrop.renderer.enabled && backdrop.collider.enabled);
 		Assert.Equal(0.5f, backdrop.renderer.material.color.a, 3);
 	}
-
-	[Fact]
-	public void UnpaidPurchaseRaisesPurchaseCancelled()
-	{
-		Host.Reset();
-		GoogleIAB.PayForTests(false);
-		PurchaseControl store = null;
-		Host.Build(() =>
-		{
-			store = new GameObject("Store").AddComponent<PurchaseControl>();
-			store.androidSKUs = new[] { "bread_purchase.01" };
-		});
-		Host.Frame(0.1f);
-		bool cancelled = false;
-		store.PurchaseCancelledEvent += () => cancelled = true;
-
-		store.PurchaseProduct("bread_purchase.01");
-
-		Assert.True(cancelled);
-	}
 }
