@@ -1,12 +1,11 @@
-// Stand-in for EZ GUI's SpriteText: holds its text and sizes its mesh's bounds by its lines (lineHeight each,
-// long lines wrapped every charsPerLine characters when that is set), so the renderer's bounds grow with the text.
+// Stand-in for EZ GUI's SpriteText: holds its text and sizes its mesh's bounds by its lines (lineHeight each),
+// so the renderer's bounds grow with the text.
 using UnityEngine;
 
 public class SpriteText : MonoBehaviour
 {
 	public string text = "";
 	public float lineHeight = 1f;
-	public int charsPerLine;
 
 	public string Text
 	{
@@ -33,12 +32,7 @@ public class SpriteText : MonoBehaviour
 		if( filter.sharedMesh == null )
 			filter.sharedMesh = new Mesh();
 
-		int lines = 0;
-		if( !string.IsNullOrEmpty( text ) )
-		{
-			foreach( string line in text.Split( '\n' ) )
-				lines += charsPerLine > 0 ? Mathf.Max( 1, Mathf.CeilToInt( line.Length / (float)charsPerLine ) ) : 1;
-		}
+		int lines = string.IsNullOrEmpty( text ) ? 0 : text.Split( '\n' ).Length;
 		filter.sharedMesh.bounds = new Bounds( Vector3.zero, new Vector3( 0f, lines * lineHeight, 0f ) );
 	}
 }
