@@ -125,6 +125,8 @@ public class FrameworkJobTests
 		H.Wait(1);
 		Assert.Equal((-30f, 1f), (X(s), s.GetScrollerPercentage()));
 		Assert.Equal(new[] { 1, 2, 3 }, pages);
+		s.SnapToNode(2);
+		Assert.Equal(-20f, X(s));
 	}
 
 	[Fact]
@@ -180,15 +182,15 @@ public class FrameworkJobTests
 			s = Scroller(2, 3);
 			var fade = s.gameObject.AddComponent<FadeScrollerElements>();
 			fade.scroller = s;
-			fade.elements = new[] { Fader(s.anchor.gameObject, 1).gameObject };
+			fade.elements = new[] { Fader(s.anchor.gameObject, 1).gameObject, Fader(s.nodes[1].gameObject, 1).gameObject };
 			fade.fadeBoundaries = new Vector2(-1, 1);
 			fade.totalFadeDistance = 2;
 		});
 		Frames(1);
-		Assert.Equal(1f, Alpha(s.anchor));
+		Assert.Equal((1f, 0.5f), (Alpha(s.anchor), Alpha(s.nodes[1])));
 		s.LerpToNode(1);
 		H.Wait(1);
-		Assert.Equal(0.5f, Alpha(s.anchor));
+		Assert.Equal((0.5f, 1f), (Alpha(s.anchor), Alpha(s.nodes[1])));
 	}
 
 	[Fact]

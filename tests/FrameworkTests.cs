@@ -210,13 +210,15 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void PopupInstantDisplayShowsTheBackdropAtFullColour()
+	public void PopupInstantDisplayShowsTheBackdropAtFullColourAndWorksWithoutOne()
 	{
 		Host.Reset();
-		GUIPopup popup = null;
+		GUIPopup popup = null, bare = null;
 		GameObject backdrop = null;
 		Host.Build(() =>
 		{
+			bare = new GameObject("Bare").AddComponent<GUIPopup>();
+			bare.curveAnimationTransform = Slider(bare.gameObject);
 			popup = new GameObject("Popup").AddComponent<GUIPopup>();
 			popup.curveAnimationTransform = Slider(popup.gameObject);
 			backdrop = new GameObject("Backdrop");
@@ -233,5 +235,8 @@ public class FrameworkTests
 		Assert.Equal(0f, popup.transform.localPosition.y, 3);
 		Assert.True(backdrop.renderer.enabled && backdrop.collider.enabled);
 		Assert.Equal(0.5f, backdrop.renderer.material.color.a, 3);
+		bare.InstantHide();
+		bare.InstantDisplay();
+		Assert.Equal(0f, bare.transform.localPosition.y, 3);
 	}
 }

@@ -32,11 +32,11 @@ public class FadeScrollerElements : MonoBehaviour
 				
 				if (scroller.scrollDirection == ScrollDirection.horizontal)
 				{
-					posValue = elements[i].transform.localPosition.x;
+					posValue = scroller.transform.InverseTransformPoint(elements[i].transform.position).x;
 				}
 				else
 				{
-					posValue = elements[i].transform.localPosition.y;
+					posValue = scroller.transform.InverseTransformPoint(elements[i].transform.position).y;
 				}
 				
 				float distance = 0;

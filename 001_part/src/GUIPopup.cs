@@ -65,9 +65,8 @@ public class GUIPopup : MenuBase
 		{
 			backdrop.collider.enabled = true;
 			backdrop.renderer.enabled = true;
+			backdropMaterialColorTransition.SnapToHighestAlphaColor();
 		}
-		
-		backdropMaterialColorTransition.SnapToHighestAlphaColor();
 	}
 	
 	protected override void HideMenu()

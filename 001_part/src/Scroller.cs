@@ -546,10 +546,10 @@ public class Scroller : MonoBehaviour
 			switch(scrollDirection)
 			{
 				case ScrollDirection.horizontal:
-					anchor.localPosition = new Vector3(nodes[nodeIndex].localPosition.x, anchor.localPosition.y, anchor.localPosition.z);
+					anchor.localPosition = new Vector3(-nodes[nodeIndex].localPosition.x, anchor.localPosition.y, anchor.localPosition.z);
 					break;
 				case ScrollDirection.vertical:
-					anchor.localPosition = new Vector3(anchor.localPosition.x, nodes[nodeIndex].localPosition.y, anchor.localPosition.z);	
+					anchor.localPosition = new Vector3(anchor.localPosition.x, -nodes[nodeIndex].localPosition.y, anchor.localPosition.z);	
 					break;
 			}
 		}
