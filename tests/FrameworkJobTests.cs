@@ -10,7 +10,7 @@ public class FrameworkJobTests
 	class Target : MonoBehaviour
 	{
 		public int taps;
-		void Tap() { taps++; }
+		void BPressed() { taps++; }
 	}
 
 	static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
@@ -84,7 +84,7 @@ public class FrameworkJobTests
 				b.gameObject.AddComponent<AudioSource>();
 				b.materialStates = new[] { new Material(), new Material() };
 				b.scriptWithMethodToInvoke = target = Add<Target>("T");
-				b.methodToInvoke = "Tap";
+				b.methodToInvoke = "";	// left blank: the button's name + "Pressed"
 				b.buttonPressType = type;
 				b.repeatFrequency = 0.1f;
 				b.pressAudioClip = new AudioClip("Press", 1);
@@ -127,6 +127,7 @@ public class FrameworkJobTests
 		Assert.Equal(new[] { 1, 2, 3 }, pages);
 		s.SnapToNode(2);
 		Assert.Equal(-20f, X(s));
+		Assert.True(s.IsValidButtonTouch(2) && !s.IsValidButtonTouch(1));
 	}
 
 	[Fact]
@@ -145,6 +146,18 @@ public class FrameworkJobTests
 		Drag(600, 480, -60, 6);
 		H.Wait(4);
 		Assert.Equal(-36f, X(s), 3);
+
+		// the same fling in real time while the game is paused
+		Host.Reset();
+		Host.Build(() => (s = Scroller(4, 10)).gameObject.AddComponent<TimescaleIndependent>());
+		s.isTimescaleIndependent = true;
+		Time.timeScale = 0;
+		Drag(600, 480, -20, 6);
+		H.Wait(4);
+		Assert.Equal((ScrollerState.awaitingInput, -21.69f), (s.GetState(), (float)Math.Round(X(s), 2)));
+		s.LerpToNode(2);
+		H.Wait(1);
+		Assert.Equal(-8f, X(s), 3);
 	}
 
 	[Fact]
@@ -351,6 +364,8 @@ public class FrameworkJobTests
 		Assert.Equal("a|B|c x~1|y~5", PlayerPrefs.GetString("Info") + " " + PlayerPrefs.GetString("Rows"));
 		load(null);
 		Assert.Equal("B 5 True", info.Get(1) + " " + rows.GetValue(1, 1) + " " + rows.ColumnContains(0, "y"));
+		Host.Build(() => (info = Add<ImportTextInfo>("I")).onAwake = false);
+		Assert.Null(info.textStrings);
 	}
 
 	[Fact]

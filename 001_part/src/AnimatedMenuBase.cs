@@ -21,7 +21,8 @@ public abstract class AnimatedMenuBase : MenuBase
 	
 	protected override void DisplayMenu()
 	{
-		guiParent.SetActive( true );
+		if( guiParent != null )
+			guiParent.SetActive( true );
 		
 		for( int i = 0; i < cats.Length; i++ )
 		{

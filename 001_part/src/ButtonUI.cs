@@ -34,7 +34,7 @@ public class ButtonUI : MonoBehaviour
 			curveAnimationScale = gameObject.GetComponent<CurveAnimationScale>();
 		
 		//set message
-		if( methodToInvoke == null )
+		if( string.IsNullOrEmpty( methodToInvoke ) )
 			methodToInvoke = gameObject.name + "Pressed";
 		
 		//initialize audio component

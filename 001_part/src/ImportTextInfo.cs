@@ -11,7 +11,8 @@ public class ImportTextInfo : MonoBehaviour
 		// Use this for initialization
 		public virtual void Awake ()
 		{
-				ImportString();
+				if (onAwake)
+						ImportString();
 		}
 
 		public void ImportString()
@@ -26,7 +27,7 @@ public class ImportTextInfo : MonoBehaviour
 		{			
 				textStrings = unseparatedString.Split (delimiter[0]);
 
-				for (int i=0; i<textStrings.Length; i++)
+				for (int i=0; i<textStrings.Length && trimStrings; i++)
 				{
 						textStrings [i] = textStrings [i].Trim ();
 				}

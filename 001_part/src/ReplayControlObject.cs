@@ -38,6 +38,15 @@ public class ReplayControlObject : MonoBehaviour {
 
 	}
 
+	void OnDestroy()
+	{
+		ReplayControl.inst.StopEvent -= Stop;
+		ReplayControl.inst.PlayEvent -= StartPlaying;
+		ReplayControl.inst.RecordEvent -= StartRecording;
+		ReplayControl.inst.RewindEvent -= StartRewinding;
+		ReplayControl.inst.ResetEvent -= Reset;
+	}
+
 	void Initialize()
 	{
 		replayTimer = 0;

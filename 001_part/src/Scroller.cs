@@ -48,6 +48,7 @@ public class Scroller : MonoBehaviour
 			{
 				GameObject g = new GameObject();
 				GameObject k = (GameObject)Instantiate(g, transform.position, transform.rotation);
+				DestroyImmediate(g);
 				anchor = k.transform;
 				anchor.transform.parent = transform;
 				anchor.name = gameObject.name + " anchor";
@@ -84,6 +85,12 @@ public class Scroller : MonoBehaviour
 			}
 
 			scrollState = inScrollerState;
+		}
+
+		// the frame's time, in real seconds if the scroller is timescale independent
+		float deltaTime
+		{
+			get { return isTimescaleIndependent ? TimescaleIndependent.inst.deltaTime : Time.deltaTime; }
 		}
 
 		void LateUpdate()
@@ -162,7 +169,7 @@ public class Scroller : MonoBehaviour
 				
 				afterTouchAcceleration = Vector2.Lerp(afterTouchAcceleration, new Vector2(0,0), afterTouchLerpTimer);
 				
-				afterTouchLerpTimer += (deceleration * Time.deltaTime);
+				afterTouchLerpTimer += (deceleration * deltaTime);
 
 				if(anchor.localPosition != KeepWithinLimits(anchor.localPosition))
 				{
@@ -179,14 +186,14 @@ public class Scroller : MonoBehaviour
 				if(scrollDirection == ScrollDirection.horizontal)
 				{
 					anchor.localPosition = new Vector3(
-					Mathf.Lerp(anchor.localPosition.x, targetPosition, Time.deltaTime * centerLerpSpeed),
+					Mathf.Lerp(anchor.localPosition.x, targetPosition, deltaTime * centerLerpSpeed),
 					anchor.localPosition.y,
 					anchor.localPosition.z);
 				}
 				else
 				{
 					anchor.localPosition = new Vector3(anchor.localPosition.x,
-					                                   Mathf.Lerp(anchor.localPosition.y, targetPosition, Time.deltaTime * centerLerpSpeed),
+					                                   Mathf.Lerp(anchor.localPosition.y, targetPosition, deltaTime * centerLerpSpeed),
 					                                   anchor.localPosition.z);
 				}
 
@@ -567,7 +574,7 @@ public class Scroller : MonoBehaviour
 		{
 			if(scrollState == ScrollerState.touched || scrollState == ScrollerState.awaitingInput)
 			{
-				if(Mathf.Abs(anchor.localPosition[(int)scrollDirection] - nodes[buttonIndex].localPosition[(int)scrollDirection]) < 1)
+				if(Mathf.Abs(-anchor.localPosition[(int)scrollDirection] - nodes[buttonIndex].localPosition[(int)scrollDirection]) < 1)
 				{
 						return true;
 				}

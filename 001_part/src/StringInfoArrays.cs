@@ -9,8 +9,11 @@ public class StringInfoArrays : ImportTextInfo
 
 		public override void Awake()
 		{
-				ImportString();
-				CreateStringInfoArray();
+				if (onAwake)
+				{
+						ImportString();
+						CreateStringInfoArray();
+				}
 		}
 
 		public void CreateStringInfoArray()

@@ -34,6 +34,7 @@ public class TextInputField : MonoBehaviour
 
 						if (keyboard.done)
 						{
+								keyboard = null;
 								ClosedKeyboard ();
 								enabled = false;
 						}

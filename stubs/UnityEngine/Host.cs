@@ -260,7 +260,7 @@ namespace UnityEngine
 			assets.RemoveAll(o => o.destroyed);
 		}
 
-		static void Kill(Object o)
+		internal static void Kill(Object o)
 		{
 			if (!o)
 				return;

@@ -81,6 +81,11 @@ namespace UnityEngine
 				Host.doomed.Add(obj);
 		}
 
+		public static void DestroyImmediate(Object obj)
+		{
+			Host.Kill(obj);
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component ? ((Component)target).gameObject : target as GameObject;
