@@ -56,6 +56,13 @@ public class GameTests
 		ExampleHost.Up(0);
 		ExampleHost.Wait(1f);
 		Assert.True(Bird.position.y < held);
+
+		StartGame("Hold");
+		ExampleHost.Down(0, 320f, 480f);
+		ExampleHost.Wait(0.5f);
+		Host.FingerUp(0, true);	// the system cancels the touch
+		ExampleHost.Wait(1f);
+		Assert.True(Bird.position.y < held);
 	}
 
 	[Fact]
@@ -91,12 +98,13 @@ public class GameTests
 	public void PassingObstaclesScoresAndRaisesTheDifficulty()
 	{
 		GameControl game = StartGame("Tap");
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < 3; i++)
 		{
+			Assert.Equal(0f, game.difficultyData.currentDifficultyValue);	// rises every third obstacle
 			PutOnBird(game.obstacles[i].transform, game.obstacles[i].transform);
 			ExampleHost.Wait(0.1f);
 		}
-		Assert.Equal(2, ScoreControl.currentScore);
+		Assert.Equal(3, ScoreControl.currentScore);
 		Assert.True(game.difficultyData.currentDifficultyValue > 0f);
 	}
 

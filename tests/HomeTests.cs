@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -64,6 +65,7 @@ public class HomeTests
 	{
 		FacebookManager.ResetForTests();
 		ExampleHost.Start();
+		Application.LoadLevel("Home");	// Home again: only its new menu hears the leaderboard
 		int[] scores = { 50, 40, 40, 30, 29, 28, 27, 26, 25, 24 };
 		for (int i = 0; i < scores.Length; i++)
 			FacebookManager.AddScoreForTests("f" + i, "Friend" + i, scores[i]);
@@ -78,6 +80,8 @@ public class HomeTests
 		Assert.Equal("2 FRIEND2 40", row(2));
 		Assert.Equal("4 FRIEND3 30", row(3));
 		Assert.Equal("11 Player 10", row(9));
+		Delegate heard = (Delegate)typeof(FBControl).GetField("LeaderboardUpdateEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.Single(heard.GetInvocationList());
 	}
 
 	[Fact]

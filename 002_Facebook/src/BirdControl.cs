@@ -88,6 +88,11 @@ public static BirdControl inst;
 			increaseMaxHeight = true;
 		}		
 	}
+
+	void OnDestroy()
+	{
+		AspectRatioEvents.OrientationChangedEvent -= ChangeMaxHeight;
+	}
 	
 	void Start()
 	{

@@ -43,7 +43,7 @@ public class BirdPooControl : MonoBehaviour {
 	
 	void Poo(bool poo)
 	{
-		if(!birdCollisionControl.isShielded)
+		if(!poo || !birdCollisionControl.isShielded)
 		{
 			pooObject.SetActive(poo);
 			

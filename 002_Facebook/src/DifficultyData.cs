@@ -33,7 +33,7 @@ public class DifficultyData {
 
 		currentDifficultyLevelEvents++;
 
-		if (currentDifficultyLevelEvents >= eventsPerIncrement - 1 ) {
+		if (currentDifficultyLevelEvents >= eventsPerIncrement) {
 			IncreaseDifficulty ();
 		}
 	}

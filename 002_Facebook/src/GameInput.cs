@@ -43,7 +43,7 @@ public class GameInput : MonoBehaviour {
             {
                 Touch touch = Input.GetTouch(i);
                 if(touch.phase == TouchPhase.Began) AssessTouchDown(touch);
-                if(touch.phase == TouchPhase.Ended) AssessTouchLifted(touch);
+                if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) AssessTouchLifted(touch);
 			}
 		}
 		

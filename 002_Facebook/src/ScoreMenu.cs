@@ -29,6 +29,11 @@ public class ScoreMenu : MonoBehaviour
 	{
 	}
 
+	private void OnDestroy()
+	{
+		FBControl.LeaderboardUpdateEvent -= UpdateFacebookScoreboard;
+	}
+
 	public void FBConnectPressed()
 	{
 		if (!mainScroller.HasScrollerMoved())

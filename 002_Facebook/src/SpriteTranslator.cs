@@ -45,6 +45,10 @@ public class SpriteTranslator : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		CharacterControl.CharacterChangeEvent -= SetCurrentSprites;
+	}
+
 	void SetCurrentSprites (CharacterControl.Character character) {
 
 		int index = 0;

@@ -87,9 +87,10 @@ namespace UnityEngine
 			Input.FingerDown(fingerId, x, y);
 		}
 
-		public static void FingerUp(int fingerId)
+		// the finger lifts, or the system cancels its touch
+		public static void FingerUp(int fingerId, bool canceled = false)
 		{
-			Input.FingerUp(fingerId);
+			Input.FingerUp(fingerId, canceled);
 		}
 
 		public static GameObject Prefab(string name)

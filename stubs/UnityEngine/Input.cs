@@ -27,7 +27,7 @@ namespace UnityEngine
 		{
 			public int id;
 			public Vector2 position, last;
-			public bool began = true, lifted, ended;
+			public bool began = true, lifted, canceled, ended;
 		}
 
 		static List<Finger> fingers = new List<Finger>();
@@ -55,11 +55,14 @@ namespace UnityEngine
 			f.position = new Vector2(x, y);
 		}
 
-		internal static void FingerUp(int id)
+		internal static void FingerUp(int id, bool canceled)
 		{
 			Finger f = fingers.Find(g => g.id == id && !g.lifted);
 			if (f != null)
+			{
 				f.lifted = true;
+				f.canceled = canceled;
+			}
 		}
 
 		internal static void Clear()
@@ -93,12 +96,12 @@ namespace UnityEngine
 				else if (f.lifted)
 				{
 					f.ended = true;
-					phase = TouchPhase.Ended;
+					phase = f.canceled ? TouchPhase.Canceled : TouchPhase.Ended;
 				}
 				if (f.id == mouseFinger)
 				{
 					mouse = f.position;
-					if (phase == TouchPhase.Ended)
+					if (f.ended)
 					{
 						mouseFinger = -1;
 						held = false;
