@@ -40,7 +40,7 @@ public static class Program
 					break;
 				}
 			}
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+			catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException)
 			{
 				Console.WriteLine("bad input: " + line);
 			}

@@ -50,11 +50,12 @@ public class GameJobTests
 	public void StartInitsFacebookCharactersStoreAnalyticsAndAnInterstitialBehindAHiddenLoadingScreen()
 	{
 		FacebookManager.ResetForTests();
-		string[] lines = Printed(H.Start);
+		Console.SetIn(new StringReader("screen 99999999999 960\n"));
+		string[] lines = Printed(Program.Main);
 		Assert.True(FacebookManager.Instance.InitCalled && PurchaseControl.inst.IsStoreAvailable());
 		Assert.True(CharacterControl.IsCharacterUnlocked(C.Bird) && !CharacterControl.IsCharacterUnlocked(C.Chicken));
 		Assert.False(LoadingScreen.inst.renderer.enabled);
-		foreach (string line in new[] { "Billing is supported", "Flurry: session started (FLURRY_API_KEY_1)", "AdMob: interstitial requested (ADMOB_INTERSTITIAL_UNIT_ID_1)" })
+		foreach (string line in new[] { "bad input: screen 99999999999 960", "Billing is supported", "Flurry: session started (FLURRY_API_KEY_1)", "AdMob: interstitial requested (ADMOB_INTERSTITIAL_UNIT_ID_1)" })
 			Assert.Contains(line, lines);
 	}
 
