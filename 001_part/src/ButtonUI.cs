@@ -271,8 +271,7 @@ public class ButtonUI : MonoBehaviour
 	
 	public void AddButtonMenuMessageID()
 	{
-		ButtonIDRouter bidr 			= gameObject.AddComponent<ButtonIDRouter>();
-		scriptWithMethodToInvoke  		= bidr;
+		scriptWithMethodToInvoke  		= gameObject.AddComponent<ButtonIDRouter>();
 		methodToInvoke 					= "PassIDToMenu";
 	}
 }

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class LerpValue 
 {
-	float something;
+	float clampedValue;
 	public float val {
-		get	{return something;}
+		get	{return clampedValue;}
 		set
 		{
 			if (value < 0)
@@ -16,7 +16,7 @@ public class LerpValue
 				value = 1;
 			}
 
-			something = value;
+			clampedValue = value;
 		}
 	}
 }

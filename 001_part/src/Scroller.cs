@@ -46,10 +46,10 @@ public class Scroller : MonoBehaviour
 
 			if(anchor == null)
 			{
-				GameObject g = new GameObject();
-				GameObject k = (GameObject)Instantiate(g, transform.position, transform.rotation);
-				DestroyImmediate(g);
-				anchor = k.transform;
+				GameObject anchorTemplate = new GameObject();
+				GameObject anchorObject = (GameObject)Instantiate(anchorTemplate, transform.position, transform.rotation);
+				DestroyImmediate(anchorTemplate);
+				anchor = anchorObject.transform;
 				anchor.transform.parent = transform;
 				anchor.name = gameObject.name + " anchor";
 			}
@@ -197,13 +197,8 @@ public class Scroller : MonoBehaviour
 					                                   anchor.localPosition.z);
 				}
 
-				bool targetPositionCheckMet = false;
-
-
 					if(Mathf.Abs(anchor.localPosition[(int)scrollDirection] - targetPosition) < 0.01)
 					{
-						targetPositionCheckMet = true;
-
 						if(scrollDirection == ScrollDirection.horizontal)
 						{
 							anchor.localPosition = new Vector3(targetPosition,
@@ -463,7 +458,6 @@ public class Scroller : MonoBehaviour
 		private float GetNodePosClosestToStartWorldPos()
 		{
 			int i;
-			int moveDirectionIndex = 0;
 			
 			Vector2 thisTouchAcceleration = new Vector2();
 			
@@ -624,10 +618,8 @@ public class Scroller : MonoBehaviour
 					
 					if(highestNodeIndex > -1)
 					{
-						Vector2 calculatedScrollLimits = new Vector2(-nodes[lowestNodeIndex].localPosition[(int)scrollDirection],
-						                                             -nodes[highestNodeIndex].localPosition[(int)scrollDirection]);
-						
-						scrollLimits = calculatedScrollLimits;
+						scrollLimits = new Vector2(-nodes[lowestNodeIndex].localPosition[(int)scrollDirection],
+						                           -nodes[highestNodeIndex].localPosition[(int)scrollDirection]);
 					}
 					else
 					{

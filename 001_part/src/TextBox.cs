@@ -103,10 +103,10 @@ public class TextBox : MonoBehaviour
 	public void ChangeTextRandomGibberish()
 	{
 		
-		int[] n         = new int[]{ 1, 3, 5 };
-		string[] words  = new string[ n.Length ];
+		int[] spriteTextIndexes = new int[]{ 1, 3, 5 };
+		string[] words  = new string[ spriteTextIndexes.Length ];
 		
-		for( int j = 0; j < n.Length; j++ )
+		for( int j = 0; j < spriteTextIndexes.Length; j++ )
 		{
 			string word = string.Empty;
 			int letterCount = Random.Range( 50, 500 );
@@ -122,7 +122,7 @@ public class TextBox : MonoBehaviour
 			words[ j ] = word;
 		}
 		
-		ChangeText( n, words );
+		ChangeText( spriteTextIndexes, words );
 	}
 	
 	public void AllowScroll( bool enable )
