@@ -23,15 +23,15 @@ public static class CharacterControl {
 
 	static Dictionary<Character, int> characterUnlockGoals {
 		get {
-			Dictionary<Character, int> cUG = new Dictionary<Character, int>();
+			Dictionary<Character, int> goalsByCharacter = new Dictionary<Character, int>();
 
 			int[] unlockGoals = new int[12] {0, 100, 200, 300, 400, 600, 900, 1300, 1800, 2400, 3000, 4000};
 
 			for (int i = 0; i < unlockGoals.Length; i++) {
-				cUG.Add ((Character)i, unlockGoals[i]);
+				goalsByCharacter.Add ((Character)i, unlockGoals[i]);
 			}
 
-			return cUG;
+			return goalsByCharacter;
 		}
 	}
 
@@ -47,7 +47,7 @@ public static class CharacterControl {
 			characterAvailability = new Dictionary<Character, bool> ();
 			int characterCount = Enum.GetNames (typeof(Character)).Length;
 			for (int i = 0; i < characterCount; i++) {
-				characterAvailability.Add ((Character)i, i == 0 ? true : false);
+				characterAvailability.Add ((Character)i, i == 0);
 			}
 		} else {
 			characterAvailability = DeserializeCharacterString (characterAvailabilityPref);

@@ -22,11 +22,11 @@ public static class FBControl
 
 	public static void Initialize()
 	{
-		FacebookManager FB = FacebookManager.Instance;
+		FacebookManager facebookManager = FacebookManager.Instance;
 
-		if (!FB.InitCalled)
+		if (!facebookManager.InitCalled)
 		{
-			FB.Initialize(FacebookInitSuccess);
+			facebookManager.Initialize(FacebookInitSuccess);
 		}
 	}
 
@@ -157,7 +157,7 @@ public static class FBControl
 			if (_leaderboard == null)
 			{
 				string cachedLeaderboardStr = PlayerPrefs.GetString(cachedLeaderboardPref);
-				if (!string.IsNullOrEmpty(PlayerPrefs.GetString(cachedLeaderboardPref)))
+				if (!string.IsNullOrEmpty(cachedLeaderboardStr))
 				{
 					_leaderboard = FacebookManager.Instance.DeserializeScores(cachedLeaderboardStr);
 				}

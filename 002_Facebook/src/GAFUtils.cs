@@ -47,8 +47,7 @@ public class GAFUtils
             {
                 string name = property.Name;
                 object value = property.GetGetMethod().Invoke(variable, null);
-                string text = string.Format("Name: {0} Value: {1}{2}", name, value, Environment.NewLine);
-                result.Append(text);
+                result.Append(string.Format("Name: {0} Value: {1}{2}", name, value, Environment.NewLine));
             }
         }
         return result.ToString();

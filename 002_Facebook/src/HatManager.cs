@@ -43,12 +43,12 @@ public class HatManager : MonoBehaviour
 
         List<GameObject> hats = new List<GameObject>();
 
-        Transform[]  hatTransform = hatsParent.GetComponentsInChildren<Transform>();
+        Transform[]  hatTransforms = hatsParent.GetComponentsInChildren<Transform>();
         hatDictionary = new Dictionary<string, GameObject>();
 
 
         // add all the game objects to the temporary list
-        foreach (Transform t in hatTransform) {
+        foreach (Transform t in hatTransforms) {
             hats.Add(t.gameObject);
         }
 

@@ -77,7 +77,7 @@ public class IntroTutorialScreen : AnimatedMenuBase {
 	#endregion
 	
 		
-	#region Overriden Functions from SecondaryMenuTransitionBase
+	#region Overriden Functions from MenuBase
 	public override void MenuElementInteraction (int menuElementID)
 	{
 		PlayerPrefs.SetInt(lastSlowDownPrefName, menuElementID);

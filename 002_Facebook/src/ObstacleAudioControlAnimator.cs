@@ -8,9 +8,7 @@ public class ObstacleAudioControlAnimator : ObstacleAudioControlBase {
 	{
 		AnimatorStateInfo info = obstacleAnimator.GetCurrentAnimatorStateInfo (0);
 
-		float playbackTime = info.normalizedTime % 1;
-
-		return playbackTime;
+		return info.normalizedTime % 1;
 	}
 
 }

@@ -12,12 +12,6 @@ public class ScoreMenu : MonoBehaviour
 	public ToggleGameObjects facebookSelectToggle;
 	public ToggleGameObjects socialScoreSelectToggle;
 
-	private enum LeaderboardType
-	{
-		PlatformSocialScore,
-		Facebook,
-	}
-
 	private void Awake()
 	{
 		preConnectedMenuObject.SetActive(true);
@@ -68,8 +62,8 @@ public class ScoreMenu : MonoBehaviour
 	{
 		if (!mainScroller.HasScrollerMoved())
 		{
-			socialScoreSelectToggle.EnableObject((int)LeaderboardType.PlatformSocialScore);
-			facebookSelectToggle.EnableObject((int)LeaderboardType.Facebook);
+			socialScoreSelectToggle.EnableObject(0);
+			facebookSelectToggle.EnableObject(1);
 
 			facebookMenu.SetActive(true);
 			socialScoreMenu.SetActive(false);

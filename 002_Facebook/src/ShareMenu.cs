@@ -38,14 +38,14 @@ public class ShareMenu : MonoBehaviour
 	{
 		if (!scroller.HasScrollerMoved())
 		{
-			string pEmailBody = emailBody;
+			string originalEmailBody = emailBody;
 			emailBody += "\n\n";
 			emailBody += "iOS: " + iOSLink;
 			emailBody += "\n";
 			emailBody += "Android: " + androidLink;
 
 			EtceteraAndroid.showEmailComposer(string.Empty, emailSubject, emailBody, true);
-			emailBody = pEmailBody;
+			emailBody = originalEmailBody;
 		}
 	}
 }
