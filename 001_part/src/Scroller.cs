@@ -152,16 +152,7 @@ public class Scroller : MonoBehaviour
 			if(scrollState == ScrollerState.afterTouch
 			   || scrollState == ScrollerState.afterTouchThenEnd)
 			{
-				Vector2 frameAcceleration;
-				
-				if(isTimescaleIndependent)
-				{
-					frameAcceleration = (afterTouchAcceleration * TimescaleIndependent.inst.deltaTime);
-				}
-				else
-				{
-					frameAcceleration = (afterTouchAcceleration * Time.deltaTime);
-				}
+				Vector2 frameAcceleration = afterTouchAcceleration * deltaTime;
 				
 				anchor.localPosition = new Vector3(anchor.localPosition.x + frameAcceleration.x,
 				                                  anchor.localPosition.y + frameAcceleration.y,
